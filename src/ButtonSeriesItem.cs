@@ -49,7 +49,7 @@ public class ButtonSeriesItem : MonoBehaviour
 							 GameDatas.Instance.PrepareNextCareerEvent(careerEvent);
 							 GameObject go = GameObject.Find("Code");
 							 if(go != null) {
-							 	UISceneRaceSelect raceSelect = go.GetComponent<UISceneRaceSelect>();
+							 	UISceneRaceSelectTest raceSelect = go.GetComponent<UISceneRaceSelectTest>();
 							 	if(raceSelect != null) {
 							 		raceSelect.LoadSceneRaceSetup();
 							 	}

@@ -42,6 +42,14 @@ public class CollectableScript : MonoBehaviour
         TimeTillEnabledTimer = 0.0f;
     }
 
+    void OnTriggerEnter(Collider other)
+    {
+        if (IsEnabled && other.gameObject.transform.root.CompareTag("Vehicle"))
+        {
+            Collect(other.gameObject.transform.root.GetComponent<VehicleBehaviourScript>());
+        }
+    }
+
     void Hide()
     {
         Renderer[] renderingComponents = gameObject.GetComponentsInChildren<Renderer>();

@@ -173,3 +173,178 @@ public class GameCareerEvent
         return result;
     }
 }
+
+/// <summary>
+/// The career: the series (containers) and events from Resources/careerEvents.json with the
+/// player's saved results, the event being raced, and the place-to-points table.
+/// </summary>
+public class GameCareer
+{
+    // Points for places 1st..4th; fewer points than 4th's is no place (5).
+    public static int[] placePoints = { 25, 22, 20, 18 };
+
+    public List<GameCareerEvent> events = new List<GameCareerEvent>();
+    public List<GameCareerEventContainer> containers = new List<GameCareerEventContainer>();
+    public GameCareerEvent currentEvent;
+
+    /// <summary>
+    /// Loads the series, gives each event its series' difficulty, sponsor and type, applies the
+    /// profile's saved results, and sorts the events.
+    /// </summary>
+    public void LoadEvents()
+    {
+        TextAsset textAsset = Resources.Load("careerEvents", typeof(TextAsset)) as TextAsset;
+        if (textAsset == null)
+        {
+            return;
+        }
+        containers = JsonMapper.ToObject<List<GameCareerEventContainer>>(textAsset.text);
+        events.Clear();
+        for (int i = 0; i < containers.Count; i++)
+        {
+            GameCareerEventContainer container = containers[i];
+            container.index = i;
+            foreach (GameCareerEvent evt in container.events)
+            {
+                evt.difficulty = container.difficulty;
+                evt.sponsor = container.sponsor;
+                evt.eventType = container.type;
+                GameCareerEventResult result;
+                if (GameProfiles.Current.careerResults.TryGetValue(evt.uuid, out result))
+                {
+                    evt.playerScore = result.points;
+                    evt.completed = result.completed;
+                    evt.win = result.win;
+                    evt.tries = result.tries;
+                }
+                events.Add(evt);
+            }
+        }
+        events.Sort((a, b) => a.sort.CompareTo(b.sort));
+    }
+
+    public List<GameCareerEvent> GetAllEvents()
+    {
+        return events;
+    }
+
+    public List<GameCareerEventContainer> GetAllEventsFiltered()
+    {
+        return containers.FindAll(c => c.type == GameCareers.CAREER_TYPE_BIKE);
+    }
+
+    public GameCareerEvent GetCurrentEvent()
+    {
+        if (currentEvent == null && events.Count > 0)
+        {
+            currentEvent = events[0];
+        }
+        return currentEvent;
+    }
+
+    public void SetCurrentEvent(GameCareerEvent evt)
+    {
+        currentEvent = evt;
+    }
+
+    /// <summary>
+    /// Moves to the event after the current one (the last stays last) and returns it.
+    /// </summary>
+    public GameCareerEvent LoadNextEvent()
+    {
+        int index = events.IndexOf(GetCurrentEvent());
+        if (index + 1 < events.Count)
+        {
+            currentEvent = events[index + 1];
+        }
+        return currentEvent;
+    }
+
+    /// <summary>
+    /// The best place the points earn: 25 and more 1st, 22 2nd, 20 3rd, 18 4th, fewer 5.
+    /// </summary>
+    public int GetPlaceByPoints(int points)
+    {
+        for (int i = 0; i < placePoints.Length; i++)
+        {
+            if (points >= placePoints[i])
+            {
+                return i + 1;
+            }
+        }
+        return placePoints.Length + 1;
+    }
+
+    public int GetPointsByPlace(int place)
+    {
+        if (place >= 1 && place <= placePoints.Length)
+        {
+            return placePoints[place - 1];
+        }
+        return 0;
+    }
+
+    public string GetPrettyPlace(int place)
+    {
+        if (place == 1) return "1st";
+        if (place == 2) return "2nd";
+        if (place == 3) return "3rd";
+        return place + "th";
+    }
+
+    /// <summary>
+    /// EASY series are always open; a harder one once the series below it is completed.
+    /// </summary>
+    public bool CheckIfCanPlayStage(string type, GameCareerDifficulty difficulty, GameCareerStage stage)
+    {
+        return difficulty == GameCareerDifficulty.EASY || CheckCompletedByDifficulty(difficulty - 1);
+    }
+
+    public bool CheckCompletedByDifficulty(GameCareerDifficulty difficulty)
+    {
+        List<GameCareerEvent> series = events.FindAll(e => e.difficulty == difficulty);
+        return series.Count > 0 && series.TrueForAll(e => e.completed);
+    }
+
+    public bool CheckCompletedByDifficultyAndType(GameCareerDifficulty difficulty, string code)
+    {
+        return events.Exists(e => e.difficulty == difficulty && e.code == code && e.completed);
+    }
+
+    /// <summary>
+    /// Clears every event's result and the saved ones.
+    /// </summary>
+    public void ResetEvents()
+    {
+        foreach (GameCareerEvent evt in events)
+        {
+            evt.playerScore = 0;
+            evt.completed = false;
+            evt.win = false;
+            evt.tries = 0;
+        }
+        GameProfiles.Current.careerResults.Clear();
+        GameState.Instance.SaveProfile();
+    }
+
+    /// <summary>
+    /// Records a race's place on the current event: best points kept, completed once they reach
+    /// the event's minimumScore, win for 1st, one more try; saved in the profile.
+    /// </summary>
+    public void SetCurrentEventResult(int place)
+    {
+        GameCareerEvent evt = GetCurrentEvent();
+        evt.playerScore = System.Math.Max(evt.playerScore, GetPointsByPlace(place));
+        evt.completed = evt.completed || evt.playerScore >= evt.minimumScore;
+        evt.win = evt.win || place == 1;
+        evt.tries++;
+
+        GameCareerEventResult result = new GameCareerEventResult();
+        result.points = evt.playerScore;
+        result.completed = evt.completed;
+        result.win = evt.win;
+        result.tries = evt.tries;
+        GameProfiles.Current.careerResults[evt.uuid] = result;
+        GameState.Instance.SaveProfile();
+    }
+}

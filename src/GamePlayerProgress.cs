@@ -663,6 +663,7 @@ public class GamePlayerProgress
                 SetStatAccumulate(GameStatistics.STAT_FAIL_START, humanVehicleStats.PrematureStart ? 1 : 0);
                 SetStatAccumulate(GameStatistics.STAT_MILES_DRIVEN, humanVehicleStats.MilesDriven);
                 SetStatAccumulate(GameStatistics.STAT_LEAD_LAPS, humanVehicleStats.LapsInFirstPlace);
+                SetStatAccumulate(GameStatistics.STAT_LAPS, humanPlayerResult.lapTimes.Count);
                 SetStatAccumulate(GameStatistics.STAT_TIME_LEADING, humanVehicleStats.TimeInFirstPlace);
 
                 SetStatAccumulate(GameStatistics.STAT_PASS, humanVehicleStats.TimesIPassedSomeone);
@@ -820,7 +821,7 @@ public class GamePlayerProgress
         return GameProfiles.Current.GetAchievementValue(key);
     }
 
-    public void SetAchievement(string key, bool completed)
+    public void SetAchievement(string key, bool completed = true)
     {
         bool oldCompleted = GameProfiles.Current.GetAchievementValue(key);
         if (!oldCompleted && completed)

@@ -82,9 +82,18 @@ public class GameStore : MonoBehaviour
 		LoadControls();
 	}
 	
+	private void OnEnable()
+	{
+		ProductPurchase.purchaseFailedEvent += purchaseFailed;
+		ProductPurchase.purchaseCancelledEvent += purchaseCancelled;
+		ProductPurchase.purchaseSuccessfulEvent += purchaseSuccessful;
+	}
+	
 	private void OnDisable()
 	{
-
+		ProductPurchase.purchaseFailedEvent -= purchaseFailed;
+		ProductPurchase.purchaseCancelledEvent -= purchaseCancelled;
+		ProductPurchase.purchaseSuccessfulEvent -= purchaseSuccessful;
 	}
 	
 	/** Load Particular product from list of products */

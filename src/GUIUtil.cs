@@ -1,0 +1,13 @@
+/*
+ * Small helpers for EZGUI controls.
+ */
+public class GUIUtil
+{
+    public static void UIButtonEnable(UIButton button, bool enabled)
+    {
+        if (button != null)
+        {
+            button.controlIsEnabled = enabled;
+        }
+    }
+}

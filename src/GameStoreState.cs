@@ -1,0 +1,5 @@
+public enum GameStoreState
+{
+    STORE_HIDDEN,
+    STORE_SHOWING
+}

@@ -1,0 +1,5 @@
+public enum UISceneRecordsSelected
+{
+    STATISTICS,
+    ACHIEVEMENTS
+}
