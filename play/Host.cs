@@ -43,7 +43,7 @@ public static class Host
 		return output.ToString().TrimEnd('\r', '\n');
 	}
 
-	const string Usage = "commands: frames N, tap NAME[#K], slide NAME VALUE, type NAME TEXT, swipe up|down, drag DY, key KEY N, click, show, quit";
+	const string Usage = "commands: frames N, tap NAME[#K], slide NAME VALUE, type NAME TEXT, swipe up|down, drag DY, key KEY N, click, load SCENE, show, quit";
 
 	static string Run(string line)
 	{
@@ -93,6 +93,11 @@ public static class Host
 				if (rest.Length < 1 || !int.TryParse(rest[0], out n) || n < 1) return "key needs a frame count";
 				Input.SetKey(k, true);
 				try { PlayerLoop.Frames(n); } finally { Input.SetKey(k, false); }
+				return null;
+			case "load":
+				if (w.Length < 2) return "load needs a scene name";
+				Application.LoadLevel(w[1]); // as the editor opens a scene that no menu reaches
+				PlayerLoop.Frame();
 				return null;
 			case "click":
 				Input.Click();
@@ -147,23 +152,18 @@ public static class Host
 		return sb.ToString();
 	}
 
-	static bool IsLeaf(GameObject go)
-	{
-		return go.transform.childCount == 0;
-	}
-
 	// One line per object; leaf children are folded into their parent's line; inactive objects and vehicles are not opened.
 	static void ShowObject(GameObject go, int depth, StringBuilder sb)
 	{
 		sb.Append('\n').Append(' ', depth * 2).Append(Describe(go, false));
+		if (!go.activeSelf || go.GetComponent<VehicleBehaviourScript>() != null) return;
 		List<GameObject> inner = new List<GameObject>();
 		for (int i = 0; i < go.transform.childCount; i++)
 		{
 			GameObject c = go.transform.GetChild(i).gameObject;
-			if (IsLeaf(c)) sb.Append(" | ").Append(Describe(c, c.name == "Label"));
+			if (c.transform.childCount == 0) sb.Append(" | ").Append(Describe(c, c.name == "Label"));
 			else inner.Add(c);
 		}
-		if (!go.activeSelf || go.GetComponent<VehicleBehaviourScript>() != null) return;
 		foreach (GameObject c in inner) ShowObject(c, depth + 1, sb);
 	}
 
@@ -171,6 +171,8 @@ public static class Host
 	{
 		StringBuilder sb = new StringBuilder(textOnly ? "" : go.name);
 		if (!go.activeSelf) sb.Append(" (inactive)");
+		Vector3 scale = go.transform.localScale;
+		if (Mathf.Abs(scale.x - 1) > 0.005f) sb.Append(" scale ").Append(F(scale.x));
 		UIControlBase control = go.GetComponent<UIControlBase>();
 		if (control != null)
 		{
@@ -178,15 +180,18 @@ public static class Host
 				: control is UIRadioBtn ? "radio " + (((UIRadioBtn)control).Value ? "on" : "off")
 				: control is UITextField ? "field \"" + ((UITextField)control).Text + "\""
 				: control is UIListItem ? "item" : "button";
-			sb.Append(" [").Append(kind).Append(control.controlIsEnabled ? "" : " disabled").Append(Alpha(control.color)).Append(']');
+			sb.Append(" [").Append(kind).Append(control.controlIsEnabled ? "" : " disabled").Append(Tone(control.color)).Append(']');
 		}
 		SpriteText text = go.GetComponent<SpriteText>();
-		if (text != null) sb.Append(" \"").Append((text.Text ?? "").Replace("\n", " ")).Append('"').Append(Alpha(text.color));
+		if (text != null) sb.Append(" \"").Append((text.Text ?? "").Replace("\n", " ")).Append('"').Append(Tone(text.color));
 		UIScrollList list = go.GetComponent<UIScrollList>();
 		if (list != null) sb.Append(" [list ").Append(list.Count).Append(" items, scroll ").Append(F(list.ScrollPosition)).Append(']');
 		GameStore store = go.GetComponent<GameStore>();
 		if (store != null) sb.Append(" [store ").Append(store.IsHidden ? "hidden" : "showing").Append(", y ").Append(F(go.transform.position.y))
 			.Append(store.IsPurchaseCompleted ? "" : ", purchase pending").Append(']');
+		Camera cam = go.GetComponent<Camera>();
+		if (cam != null) sb.Append(" [camera rect ").Append(F(cam.rect.x)).Append(' ').Append(F(cam.rect.y)).Append(' ')
+			.Append(F(cam.rect.width)).Append(' ').Append(F(cam.rect.height)).Append(']');
 		RaceManagerScript race = go.GetComponent<RaceManagerScript>();
 		if (race != null) sb.Append(" [race ").Append(race.raceEnabled ? (race.RaceHasStarted ? "started" : "countdown") : "not enabled")
 			.Append(", time ").Append(F(race.TotalRaceTime)).Append(']');
@@ -196,9 +201,16 @@ public static class Host
 		return sb.ToString().TrimStart();
 	}
 
-	static string Alpha(Color c)
+	/// <summary>A colour other than white as #RRGGBB, and the alpha when below 1.</summary>
+	static string Tone(Color c)
 	{
-		return c.a < 0.995f ? " alpha " + F(c.a) : "";
+		string tint = c.r < 0.995f || c.g < 0.995f || c.b < 0.995f ? " #" + Hex(c.r) + Hex(c.g) + Hex(c.b) : "";
+		return tint + (c.a < 0.995f ? " alpha " + F(c.a) : "");
+	}
+
+	static string Hex(float v)
+	{
+		return Mathf.RoundToInt(Mathf.Clamp01(v) * 255).ToString("X2");
 	}
 
 	static string F(float v)

@@ -77,8 +77,8 @@ public static partial class Scenes
 		GameLoadingObject loading = g.AddComponent<GameLoadingObject>();
 		loading.overlayObject = Label("Overlay", g, "").gameObject;
 		loading.backgroundObject = Hidden(Label("LoadingBackground", g, "LOADING").gameObject);
-		loading.helpTipsObject = Hidden(Label("HelpTips", g, "Tip: tap (up arrow) to rev off the line after the countdown").gameObject);
-		loading.loadingHelpObject = Hidden(Label("LoadingHelp", g, "Steer with the arrows, the HUD buttons or tilt").gameObject);
+		loading.helpTipsObject = Hidden(Label("HelpTips", g, "Tip: tap to rev off the line").gameObject);
+		loading.loadingHelpObject = Hidden(Label("LoadingHelp", g, "Loading track...").gameObject);
 		AlertDialog alert = g.AddComponent<AlertDialog>();
 		alert.dialogObject = Obj("Dialog", g);
 		alert.labelMessage = Label("LabelMessage", alert.dialogObject, "");

@@ -51,11 +51,12 @@ public static partial class Scenes
 		terrain.layer = LayerMask.NameToLayer("Terrain");
 		terrain.AddComponent<BoxCollider>().size = new Vector3(240, 1, 240);
 
+		GameObject path = Obj("AIPath");
 		AIPathObjectScript[] nodes = new AIPathObjectScript[16];
 		for (int i = 0; i < 16; i++)
 		{
 			float a = i * Mathf.PI / 8;
-			nodes[i] = Add<AIPathObjectScript>("PathNode" + i, null, 60 * Mathf.Cos(a), 0, 60 * Mathf.Sin(a));
+			nodes[i] = Add<AIPathObjectScript>("PathNode" + i, path, 60 * Mathf.Cos(a), 0, 60 * Mathf.Sin(a));
 			nodes[i].gameObject.tag = "AIPathObject";
 			nodes[i].transform.rotation = Quaternion.LookRotation(new Vector3(-Mathf.Sin(a), 0, Mathf.Cos(a)));
 			nodes[i].BarrierLayerMask = 0;

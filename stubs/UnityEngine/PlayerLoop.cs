@@ -103,10 +103,10 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Destroys every object (without messages) and clears scenes, time, input, pending loads, invokes.</summary>
+		/// <summary>Destroys every object (OnDisable/OnDestroy sent, as on quitting) and clears scenes, time, input, pending loads, invokes.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray()) DestroyNow(go, false);
+			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			objects.Clear();
 			s_behaviours.Clear();
 			s_deferred.Clear();
@@ -157,7 +157,7 @@ namespace UnityEngine
 			Debug.Log("[scene] loading " + name);
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.isPrefab && !go.keepOnLoad)
-					DestroyNow(go, true);
+					DestroyNow(go);
 			Compact();
 			CurrentScene = name;
 			loadedLevel = index;
@@ -352,7 +352,7 @@ namespace UnityEngine
 				s_destroy.Clear();
 				foreach (Object o in batch)
 				{
-					if (o is GameObject) DestroyNow((GameObject)o, true);
+					if (o is GameObject) DestroyNow((GameObject)o);
 					else if (o is Component && !(o is Transform)) DestroyComponent((Component)o);
 					else if (!(o is Component)) o.destroyed = true;
 				}
@@ -360,14 +360,13 @@ namespace UnityEngine
 			Compact();
 		}
 
-		static void DestroyNow(GameObject go, bool notify)
+		static void DestroyNow(GameObject go)
 		{
 			if (go.destroyed) return;
 			List<GameObject> tree = go.Tree();
-			if (notify)
-				foreach (GameObject g in tree)
-					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour) Teardown((MonoBehaviour)c);
+			foreach (GameObject g in tree)
+				foreach (Component c in g.components.ToArray())
+					if (c is MonoBehaviour) Teardown((MonoBehaviour)c);
 			foreach (GameObject g in tree)
 			{
 				g.destroyed = true;
