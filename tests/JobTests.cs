@@ -16,9 +16,7 @@ public class JobTests
 	[Fact]
 	public void StartShowsTheStartScreenThenSplashThenMainMenu()
 	{
-		Play.Start();
-		PlayerLoop.Reset();
-		Host.Boot();
+		Play.Start(0);
 		Assert.Equal("StartPage", PlayerLoop.CurrentScene);
 		Assert.True(GameGlobal.isReady);
 		string log = Play.Run("click", "frames 15");

@@ -10,15 +10,15 @@ using Xunit;
 
 public static class Play
 {
-	/// <summary>Boots a new game on an empty profile and runs it to the main menu.</summary>
-	public static string Start()
+	/// <summary>Boots a new game on an empty profile and runs it (by default to the main menu).</summary>
+	public static string Start(int frames = 300)
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		return Restart();
+		return Restart(frames);
 	}
 
 	/// <summary>Boots again on the same saved profile, as a new start of play does.</summary>
-	public static string Restart()
+	public static string Restart(int frames = 300)
 	{
 		PlayerLoop.Reset();
 		GameCareers.Current = null;
@@ -29,7 +29,7 @@ public static class Play
 		ProductPurchase.Instance = null;
 		typeof(GameDatas).GetField("current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Host.Boot();
-		return Run("frames 300");
+		return Run("frames " + frames);
 	}
 
 	/// <summary>Runs commands and returns all they printed.</summary>
