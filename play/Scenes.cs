@@ -61,7 +61,7 @@ public static partial class Scenes
 	// ---- scenes ----
 	public static void StartPage()
 	{
-		if (GameObject.Find("Globals") == null) Globals(); // kept from the first load (DontDestroyOnLoad)
+		Globals();
 		GameObject settings = Obj("GameSettings");
 		settings.tag = "GameSettings";
 		settings.AddComponent<GameSettings>();
