@@ -197,7 +197,8 @@ public static class Host
 			.Append(", time ").Append(F(race.TotalRaceTime)).Append(']');
 		VehicleBehaviourScript v = go.GetComponent<VehicleBehaviourScript>();
 		if (v != null) sb.Append(v.AIControlled ? " [AI" : " [human").Append(", lap ").Append(v.CurrentLap).Append(", place ").Append(v.RacePosition)
-			.Append(", speed ").Append(F(v.CurrentSpeed)).Append(v.StunTimer > 0 ? ", stunned" : "").Append(v.NumTurbos > 0 ? ", nitro " + v.NumTurbos : "").Append(']');
+			.Append(", speed ").Append(F(v.CurrentSpeed)).Append(v.StunTimer > 0 ? ", stunned" : "").Append(v.NumTurbos > 0 ? ", nitro " + v.NumTurbos : "")
+			.Append(", rider ").Append(go.GetComponentsInChildren<Animation>()[0].clip).Append(']');
 		return sb.ToString().TrimStart();
 	}
 

@@ -21,7 +21,6 @@ public delegate void EZKeyboardCommitDelegate(IKeyFocusable control);
 public interface IUIObject
 {
 	GameObject gameObject { get; }
-	Transform transform { get; }
 }
 
 public interface IKeyFocusable
@@ -44,11 +43,6 @@ public class UIColored : MonoBehaviour
 public class SpriteText : UIColored
 {
 	public string Text { get; set; } = "";
-
-	public void SetColor(Color c)
-	{
-		color = c;
-	}
 }
 
 public class UIControlBase : UIColored, IUIObject
@@ -61,11 +55,6 @@ public class UIControlBase : UIColored, IUIObject
 	public void SetInputDelegate(EZInputDelegate d)
 	{
 		inputDelegate = d;
-	}
-
-	public void AddInputDelegate(EZInputDelegate d)
-	{
-		inputDelegate += d;
 	}
 
 	// A finger pressed and lifted on the control: PRESS then TAP to the delegate, then the method a scene set.
@@ -218,11 +207,6 @@ public class UIScrollList : MonoBehaviour
 	public int Count
 	{
 		get { return items.Count; }
-	}
-
-	public IUIListObject GetItem(int i)
-	{
-		return items[i];
 	}
 
 	public void ScrollListTo(float pos)

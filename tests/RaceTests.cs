@@ -23,6 +23,7 @@ public class RaceTests
 		Play.Run("key UpArrow 1");
 		Assert.True(Bike("PlayerBike").m_VehicleStats.PrematureStart);
 		Assert.True(Bike("PlayerBike").StunTimer > 0f);
+		Assert.Equal("stunned", Bike("PlayerBike").GetComponentsInChildren<Animation>()[0].clip);
 		Assert.False(Bike("AIBike1").m_VehicleStats.PrematureStart);
 	}
 

@@ -7,7 +7,8 @@ public class StoreTests
 	[Fact]
 	public void DescriptionsSplitIntoRowsAtWordsAndTheTitleKeepsItsFirstRow()
 	{
-		GameStore store = new UnityEngine.GameObject("Store").AddComponent<GameStore>();
+		Play.Start();
+		GameStore store = GameStore.Instance;
 		Assert.Equal(new[] { "aaa ", "bbb ", "ccc " }, store.SplitStringAcrossLines("aaa bbb ccc", 8));
 		Assert.Equal(new[] { "one two " }, store.SplitStringAcrossLines("one two", 30));
 		store.descriptionTextRowLength = 10;

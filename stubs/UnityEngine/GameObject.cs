@@ -15,8 +15,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -26,14 +24,12 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get; internal set; }
 		public bool activeInHierarchy
 		{
 			get { return activeSelf && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		/// <summary>True for the objects of a prefab tree (PlayerLoop.Prefab): never found, updated or awoken.</summary>
 		internal bool InPrefab { get { return m_transform.root.gameObject.isPrefab; } }
@@ -91,13 +87,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -140,16 +129,13 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, false); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, true); }
-
-		void SendMessage(string methodName, object value, bool hasValue)
+		public void SendMessage(string methodName)
 		{
 			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed)
-					received |= hasValue ? PlayerLoop.Send((MonoBehaviour)c, methodName, value) : PlayerLoop.Send((MonoBehaviour)c, methodName);
+					received |= PlayerLoop.Send((MonoBehaviour)c, methodName);
 			if (!received) Debug.Log("[error] SendMessage " + methodName + " has no receiver!");
 		}
 	}

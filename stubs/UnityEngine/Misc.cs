@@ -1,7 +1,7 @@
 // Stand-in for the rest of the Unity engine the game touches: Input, Screen and Application (set by the host),
 // level loading requests, Resources.Load from the game's Resources folder, Debug, the built-in components
 // (Camera, Renderer, Animation, AudioSource, ParticleEmitter), the device (audio, movies, URLs print what they
-// would do), iPhoneKeyboard and the script attributes.
+// would do), iPhoneKeyboard and the ExecuteInEditMode script attribute.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,23 +21,21 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public TouchPhase phase;
-		public Vector2 position;
-		public int fingerId;
 	}
 
 	/// <summary>Input as the host sets it: held keys, a click (mouse button 0 and one touch), the accelerometer.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>();
 		static bool s_click;
 
 		public static Vector3 acceleration { get; set; }
 
-		/// <summary>Holds or releases a key; GetKeyDown (GetKeyUp) is true for the rest of the frame it starts (ends).</summary>
+		/// <summary>Holds or releases a key; GetKeyDown is true for the rest of the frame it starts.</summary>
 		public static void SetKey(KeyCode key, bool held)
 		{
 			if (held) { if (s_held.Add(key)) s_down.Add(key); }
-			else if (s_held.Remove(key)) s_up.Add(key);
+			else s_held.Remove(key);
 		}
 
 		/// <summary>A tap: for the next frame, mouse button 0 is down and there is one touch that began.</summary>
@@ -45,8 +43,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && s_click; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_click; }
 
 		public static Touch[] touches
@@ -54,15 +50,13 @@ namespace UnityEngine
 			get
 			{
 				if (!s_click) return new Touch[0];
-				return new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(Screen.width / 2f, Screen.height / 2f) } };
+				return new[] { new Touch { phase = TouchPhase.Began } };
 			}
 		}
-		public static int touchCount { get { return s_click ? 1 : 0; } }
 
 		internal static void EndFrame()
 		{
 			s_down.Clear();
-			s_up.Clear();
 			s_click = false;
 		}
 
@@ -80,7 +74,7 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1024;
 		public static int height { get; set; } = 768;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static ScreenOrientation orientation { get; } = ScreenOrientation.LandscapeLeft;
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -97,13 +91,11 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { PlayerLoop.RequestLoad(index, index.ToString()); }
 		public static AsyncOperation LoadLevelAsync(string name) { return PlayerLoop.RequestLoad(name); }
 
-		public static int loadedLevel { get { return PlayerLoop.loadedLevel; } }
-		public static string loadedLevelName { get { return PlayerLoop.SceneName(PlayerLoop.loadedLevel); } }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.OSXPlayer;
+		public static RuntimePlatform platform { get; } = RuntimePlatform.OSXPlayer;
 		public static string persistentDataPath { get; set; } =
 			Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MotocrossGame");
-		public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+		public static string dataPath { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static void OpenURL(string url) { Debug.Log("[device] open URL " + url); }
 	}
@@ -146,9 +138,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
@@ -162,20 +151,6 @@ namespace UnityEngine
 		{
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 		}
-
-		/// <summary>The first enabled camera of the scene on an active object tagged MainCamera.</summary>
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in PlayerLoop.SceneObjects())
-				{
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled && go.activeInHierarchy && go.CompareTag("MainCamera")) return c;
-				}
-				return null;
-			}
-		}
 	}
 
 	public class Renderer : Component
@@ -187,35 +162,30 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
-		public float time, length = 1, speed = 1;
+		public float time, length = 1;
 	}
 
-	/// <summary>Named states created on demand; Play/CrossFade make one current (clip).</summary>
+	/// <summary>Named states created on demand; nothing is drawn here, so CrossFade only names the clip playing.</summary>
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
-
-		public string clip { get; set; }
 
 		public AnimationState this[string name]
 		{
 			get
 			{
 				AnimationState s;
-				if (!m_states.TryGetValue(name, out s)) m_states[name] = s = new AnimationState { name = name };
+				if (!m_states.TryGetValue(name, out s)) m_states[name] = s = new AnimationState();
 				return s;
 			}
 		}
 
-		public bool Play(string name)
-		{
-			clip = this[name].name;
-			return true;
-		}
+		public string clip;
 
-		public void CrossFade(string name) { Play(name); }
-		public bool IsPlaying(string name) { return clip == name; }
+		public void CrossFade(string name)
+		{
+			clip = name;
+		}
 	}
 
 	/// <summary>The speaker is a device: playing prints "[audio] play NAME volume 0.50" (" loop" when looping).</summary>
@@ -261,8 +231,6 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		public static bool PlayFullScreenMovie(string path) { return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full); }
-
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
 		{
 			return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit);
@@ -285,16 +253,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public RequireComponent(Type requiredComponent) { }
-	}
 }

@@ -155,20 +155,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
 		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
-		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
 
 		internal virtual void Sync() { }
 	}
@@ -215,7 +208,6 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { PlayerLoop.CancelInvokes(this); }
 
 		/// <summary>Runs the routine to its first yield now; then the player loop resumes it.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -229,8 +221,6 @@ namespace UnityEngine
 		}
 
 		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

@@ -16,7 +16,6 @@ namespace UnityEngine
 			extents = size * 0.5f;
 		}
 
-		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
@@ -30,24 +29,21 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
 		public Vector3 size { get; set; } = Vector3.one;
 
-		/// <summary>position + center scaled by lossyScale, size scaled by lossyScale; rotation is ignored.</summary>
+		/// <summary>Centred on position, size scaled by lossyScale; rotation is ignored.</summary>
 		public override Bounds bounds
 		{
 			get
 			{
-				Vector3 s = transform.lossyScale;
-				Vector3 sz = Vector3.Scale(size, s);
-				return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(Math.Abs(sz.x), Math.Abs(sz.y), Math.Abs(sz.z)));
+				Vector3 sz = Vector3.Scale(size, transform.lossyScale);
+				return new Bounds(transform.position, new Vector3(Math.Abs(sz.x), Math.Abs(sz.y), Math.Abs(sz.z)));
 			}
 		}
 	}
@@ -56,38 +52,13 @@ namespace UnityEngine
 	{
 		public Vector3 point, normal;
 		public float distance;
-		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
 	{
-		const int DefaultRaycastLayers = ~(1 << 2);
 		static HashSet<(Collider, Collider)> s_contacts = new HashSet<(Collider, Collider)>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
-		}
-
-		/// <summary>The nearest hit within distance of an enabled collider in the scene whose object's layer is in
+		/// <summary>The nearest hit within distance of a collider in the scene whose object's layer is in
 		/// the mask. A ray that starts inside a box does not hit that box.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -102,7 +73,7 @@ namespace UnityEngine
 				Vector3 n;
 				if (!Hit(origin, d, c.bounds, out t, out n) || t > distance || (any && t >= hitInfo.distance)) continue;
 				any = true;
-				hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+				hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t };
 			}
 			return any;
 		}
@@ -131,14 +102,14 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Enabled colliders on active objects of the scene.
+		// Colliders on active objects of the scene.
 		static List<Collider> Live()
 		{
 			List<Collider> list = new List<Collider>();
 			foreach (GameObject go in PlayerLoop.objects)
 				if (!go.destroyed && go.activeInHierarchy && !go.InPrefab)
 					foreach (Component c in go.components)
-						if (c is Collider && ((Collider)c).enabled) list.Add((Collider)c);
+						if (c is Collider) list.Add((Collider)c);
 			return list;
 		}
 
@@ -189,7 +160,5 @@ namespace UnityEngine
 		{
 			return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_names, layerName);
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_names.Length ? s_names[layer] : ""; }
 	}
 }

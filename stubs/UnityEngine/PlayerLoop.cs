@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static double now;
 		internal static bool inFixedStep;
-		internal static int loadedLevel = -1;
 
 		const double Eps = 1e-6;
 		static readonly List<string> s_scenes = new List<string>();
@@ -117,7 +116,6 @@ namespace UnityEngine
 			s_scenes.Clear();
 			s_builders.Clear();
 			CurrentScene = null;
-			loadedLevel = -1;
 			s_pendingLevel = -1;
 			s_loading = 0;
 			s_frame = 0;
@@ -149,8 +147,6 @@ namespace UnityEngine
 			return op;
 		}
 
-		internal static string SceneName(int index) { return index >= 0 && index < s_scenes.Count ? s_scenes[index] : null; }
-
 		static void Load(int index)
 		{
 			string name = s_scenes[index];
@@ -160,7 +156,6 @@ namespace UnityEngine
 					DestroyNow(go);
 			Compact();
 			CurrentScene = name;
-			loadedLevel = index;
 			s_loading++;
 			try { s_builders[name](); }
 			finally { s_loading--; }
@@ -247,11 +242,6 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour mb, string name, float delay)
 		{
 			s_invokes.Add(new Invocation { owner = mb, name = name, at = now + delay });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour mb)
-		{
-			s_invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
 		}
 
 		static void RunInvokes()
@@ -411,6 +401,5 @@ namespace UnityEngine
 		public static float time { get { return (float)PlayerLoop.now; } }
 		/// <summary>PlayerLoop.fixedStep inside FixedUpdate, PlayerLoop.frameTime elsewhere.</summary>
 		public static float deltaTime { get { return PlayerLoop.inFixedStep ? PlayerLoop.fixedStep : PlayerLoop.frameTime; } }
-		public static float fixedDeltaTime { get { return PlayerLoop.fixedStep; } }
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Transform: the local pose is stored, the world pose is worked out through
 // the parents (so world and local stay in step), reparenting keeps the world pose; children, root, Find,
-// forward/right/up, LookAt, the legacy RotateAround(axis, radians), Rotate and point/direction conversions.
+// forward/right/up, LookAt, the legacy RotateAround(axis, radians) and point/direction conversions.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,12 +30,6 @@ namespace UnityEngine
 		{
 			get { return m_parent == null ? localRotation : m_parent.rotation * localRotation; }
 			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale
@@ -104,18 +98,11 @@ namespace UnityEngine
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
 		/// <summary>The legacy form: turns the object in place about a world axis, the angle in radians.</summary>
 		public void RotateAround(Vector3 axis, float angle)
 		{
 			rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation;
-		}
-
-		/// <summary>Turns by Euler angles about the object's own axes.</summary>
-		public void Rotate(Vector3 eulerAngles)
-		{
-			localRotation = localRotation * Quaternion.Euler(eulerAngles);
 		}
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -131,7 +118,6 @@ namespace UnityEngine
 			return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 	}
 }
