@@ -38,6 +38,17 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TiltSteersTheHumanOnceChosen()
+	{
+		Play.Start();
+		GameProfiles.Current.SetControlTouch(false);
+		Play.Run("tap ButtonRace", "frames 20", "tap ButtonLevel1", "frames 130");
+		Input.acceleration = new Vector3(0, -0.5f, 0);
+		Play.Run("frames 1");
+		Assert.Equal(0.875f, Bike("PlayerBike").SteerInput, 3);
+	}
+
+	[Fact]
 	public void SortingPlacesByDistanceCountsPassesOnceTheHoleshotIsClaimed()
 	{
 		EnterRace(40);
