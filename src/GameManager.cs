@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
             {
                 player.lapTimes.Add(V.LapTimes[i]);
             }
-            player.totalTime = RaceManagerScript.Instance.TotalRaceTime;
+            player.totalTime = V.FinalRaceTime > 0 ? V.FinalRaceTime : RaceManagerScript.Instance.TotalRaceTime;
             results.players.Add(player);
         }
         results.players.Sort((a, b) => a.place.CompareTo(b.place));

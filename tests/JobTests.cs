@@ -214,7 +214,12 @@ public class JobTests
 		Assert.Equal("Level2", PlayerLoop.CurrentScene);
 		Play.Run("frames 2400", "tap ButtonRaceAgain", "frames 40");
 		Assert.Equal("Level2", PlayerLoop.CurrentScene);
-		Play.Run("frames 2400", "tap ButtonTrackSelect", "frames 20");
+		Play.Run("frames 2400");
+		GameRaceResultPlayer winner = GameDatas.Current.raceResultsData.players[0];
+		Assert.False(winner.isHuman);
+		Assert.InRange(winner.totalTime, 1f, GameDatas.Current.raceResultsData.GetHumanPlayer().totalTime - 0.1f);
+		Assert.Equal(FormatUtil.GetFormattedTimeMinutesSecondsMs(winner.totalTime), Play.Text("LabelTime"));
+		Play.Run("tap ButtonTrackSelect", "frames 20");
 		Assert.Equal("UISceneRaceSelect", PlayerLoop.CurrentScene);
 	}
 
