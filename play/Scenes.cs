@@ -177,6 +177,9 @@ public static partial class Scenes
 		Label("LabelMessage", s.objectDialog, "Clear all career results?");
 		s.buttonClearCareerDataConfirm = Button("ButtonClearCareerDataConfirm", s.objectDialog, "CONFIRM");
 		s.buttonClearCareerDataCancel = Button("ButtonClearCareerDataCancel", s.objectDialog, "CANCEL");
+		SpriteText background = Label("DialogBackground", null, "");
+		background.color = new Color(1, 1, 1, 0);
+		s.objectDialogBackground = background.gameObject;
 	}
 
 	public static void Records()

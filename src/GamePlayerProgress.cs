@@ -111,7 +111,7 @@ public class GamePlayerProgress
 
             if (endOfRace)
             {
-                if (lapsInFirstPlace == 0)
+                if (humanVehicleStats.LapsInFirstPlace == 0)
                 {
                     SetAchievement(GameAchievements.ACHIEVE_LEAD_LAP_0, true);
                 }                
@@ -454,7 +454,7 @@ public class GamePlayerProgress
             if (!endOfRace)
                 hits += humanVehicleStats.TimesPassed;
 
-            if(endOfRace && hits == 0)
+            if(endOfRace && humanVehicleStats.TimesPassed == 0)
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_0, true);
 
             if (hits >= 5)
@@ -559,6 +559,7 @@ public class GamePlayerProgress
             profile = GameProfiles.Current;
 
             didWin = humanPlayerResult.isWinner;
+            finishedFullRound = false;
             if (humanPlayerResult.lapTimes.Count > 2)     // completed full round
                 finishedFullRound = true;
             
@@ -963,7 +964,7 @@ public class GamePlayerProgress
 
     public void SetStatAbsoluteData(bool sendToAltanix, string key, float keyValue)
     {
-        if (keyValue > 0.1f)
+        if (keyValue >= 0f)
         {
             SetStatisticValue(sendToAltanix, key, keyValue);
         }

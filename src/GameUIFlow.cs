@@ -80,7 +80,14 @@ public class GameUIFlow : MonoBehaviour
             else // empty scene, retreat
             {
                 uiFlow.Retreat();
+                flowChangeStarted = false;
+                UnlockInput();
             }
+        }
+        else // no such child, stay
+        {
+            flowChangeStarted = false;
+            UnlockInput();
         }
     }
 

@@ -3,6 +3,7 @@ using UnityEngine;
 public class RiderAnimationScript : MonoBehaviour 
 {
     private VehicleBehaviourScript RootVehicleScript;
+    private bool wasStunned = false;
 	// Use this for initialization
 	void Start () 
     {
@@ -16,10 +17,13 @@ public class RiderAnimationScript : MonoBehaviour
         if (RootVehicleScript.StunTimer > 0.0f)
         {
             animation.CrossFade("stunned");
-            Messenger.Broadcast(GameMessages.EventRaceVehicleCollision);
+            if (!wasStunned)
+                Messenger.Broadcast(GameMessages.EventRaceVehicleCollision);
+            wasStunned = true;
         }
         else
         {
+            wasStunned = false;
             if (RootVehicleScript.SteerInput < -0.5f)
             {
                 animation.CrossFade("turnL");

@@ -466,6 +466,9 @@ public class UISceneInfo : UIScene
             effectsSliderValue = GameProfiles.Current.GetAudioEffectsVolume();
             LogUtil.Log("Loaded effectsSliderValue:" + effectsSliderValue);
             useTouchControls = GameProfiles.Current.GetControlTouch();
+            lastMusicSliderValue = musicSliderValue;
+            lastEffectsSliderValue = effectsSliderValue;
+            lastUseTouchControls = useTouchControls;
         }
 
         if (radioTiltInput != null)

@@ -51,7 +51,7 @@ public class UISceneMain : UIScene
 			optionsButton.SetInputDelegate ( delegate(ref POINTER_INFO info){
 				if(info.evt == POINTER_INFO.INPUT_EVENT.TAP){			
 					GameAudio.PlayEffect(GameAudioEffects.audio_effect_ui_button_1);
-					LoadSceneInfo();
+					LoadSceneOptions();
 				}
 			});
 		}

@@ -52,6 +52,9 @@ public class UISceneOptions : UIScene
 			LogUtil.Log("Loaded effectsSliderValue:" + effectsSliderValue);
 			
 			useTouchControls = GameProfiles.Current.GetControlTouch();
+			lastMusicSliderValue = musicSliderValue;
+			lastEffectsSliderValue = effectsSliderValue;
+			lastUseTouchControls = useTouchControls;
 		}
 		
 		if(radioTiltInput != null){

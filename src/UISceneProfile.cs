@@ -53,6 +53,9 @@ public class UISceneProfile : UIScene
 			Tweens.Instance.FadeToObject(objectDialog, 0f, 0.5f, 0f);
 			LogUtil.Log("HideProfileDataDialog");
 		}	
+		if(objectDialogBackground.IsReady()){
+			Tweens.Instance.FadeToObject(objectDialogBackground, 0f, 0.5f, 0f);
+		}
 	}
 	
 	public void InitEvents(){

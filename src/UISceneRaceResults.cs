@@ -214,6 +214,7 @@ public class UISceneRaceResults : UIScene
 
 		List<GameRaceResultPlayer> players = GameDatas.Current.raceResultsData.players;
 		List<string> aiLoadedNames = LoadAINames();
+		int index = 0;
 		foreach(GameRaceResultPlayer player in players){
 			string time = FormatUtil.GetFormattedTimeMinutesSecondsMs(player.totalTime);;
 			IUIListObject item;
@@ -228,7 +229,6 @@ public class UISceneRaceResults : UIScene
 			}else{
 				item = (UIListItem)resultsList.CreateItem(listItemOpponentPlayerPrefab, string.Empty);
 			}
-			int index = 0;
 			item.Data = new Dictionary<string, object>();
 			item.Index = index++;
 			SpriteText[] sprites = item.gameObject.GetComponentsInChildren<SpriteText>();

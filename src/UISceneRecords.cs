@@ -46,14 +46,14 @@ public class UISceneRecords : UIScene {
 	}
 
 	private void Update() {
-		if (scrollListAchievementsObject && positions.Count > 0) {
+		if (scrollListAchievementsObject && positions.Count > 1) {
 			if (scrollListStatisticsObject.ScrollPosition >= positions[1].y) {
 				currentItemSelected = UISceneRecordsSelected.ACHIEVEMENTS;
 			} else {
 				currentItemSelected = UISceneRecordsSelected.STATISTICS;
 			}
 			if (currentItemSelected != lastItemSelected) {
-				currentItemSelected = lastItemSelected;
+				lastItemSelected = currentItemSelected;
 			}
 		}
 }
@@ -518,6 +518,7 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
       }
     }
     
+    int index = 0;
     foreach (DisplayRecord record in records) {
       if (record.isHeader) {
         IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemSubTitlePrefab);
@@ -527,7 +528,6 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
         }
       } else {
         IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemStatisticPrefab);
-        int index = 0;
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
         item.Data = dictionary;
         item.Index = index++;  
@@ -614,6 +614,7 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
       records.Add(item);            
     }
     
+    int index = 0;
     foreach (DisplayRecordAchievement record in records) {
       if (record.isHeader) {
         IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemSubTitlePrefab);
@@ -623,7 +624,6 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
         }
       } else {
         IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemAchievementPrefab);
-        int index = 0;
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
         item.Data = dictionary;
         item.Index = index++;  

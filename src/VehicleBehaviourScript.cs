@@ -258,6 +258,7 @@ public class VehicleBehaviourScript : MonoBehaviour {
 				return 0f;
 			}
 			else {
+				DistanceToTurnTarget = Vector3.Distance(transform.position, CurrentAIPathObject.transform.position);
 				if(DistanceToTurnTarget <30)
 				{
 					return 0;
@@ -269,7 +270,7 @@ public class VehicleBehaviourScript : MonoBehaviour {
 						Vector3 VectorToTurnTarget = CurrentAIPathObject.transform.position - transform.position;
 						VectorToTurnTarget = VectorToTurnTarget.normalized;
 						float AngleToTurnTarget =  Vector3.Dot(transform.forward, VectorToTurnTarget);						
-						if(AngleToTurnTarget >= 0.9 &&
+						if(AngleToTurnTarget >= 0.9 && Vehicle != gameObject &&
 							Vector3.Distance(transform.position, Vehicle.transform.position) <= 20f)
 						{
 							return 0;
@@ -843,7 +844,7 @@ public class VehicleBehaviourScript : MonoBehaviour {
 			}
 		}
 		int BarrierLayer = 1 << LayerMask.NameToLayer("Barrier");
-		if(Physics.Raycast(RaycastStart, RaycastDirection, out m_HitInfo, VehicleVelocity.magnitude,   BarrierLayer))
+		if(!DidhitBarrier && Physics.Raycast(RaycastStart, RaycastDirection, out m_HitInfo, VehicleVelocity.magnitude,   BarrierLayer))
 		{	
 			DidhitBarrier = true;
 		}

@@ -46,7 +46,7 @@ public class VehicleSounds : MonoBehaviour
 
 	void PlaySource(AudioClip source)
 	{
-		AudioSource.PlayClipAtPoint(source, Vector3.zero);
+		AudioSource.PlayClipAtPoint(source, transform.position);
 	}
 
 	void StopSource(AudioSource source)

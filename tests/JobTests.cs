@@ -31,7 +31,7 @@ public class JobTests
 	{
 		var targets = new Dictionary<string, string> {
 			{ "ButtonTrophy", "UISceneRecords" }, { "ButtonProfile", "UISceneProfile" }, { "ButtonInfo", "UISceneInfo" },
-			{ "ButtonOptions", "UISceneInfo" }, { "ButtonRace", "UISceneRaceSelect" }, { "ButtonContinue", "UISceneRaceSelect" },
+			{ "ButtonOptions", "UISceneOptions" }, { "ButtonRace", "UISceneRaceSelect" }, { "ButtonContinue", "UISceneRaceSelect" },
 			{ "ButtonLogo", "UISceneRaceSelect" }, { "ButtonLegacy", "StartPage" } };
 		Play.Start();
 		foreach (var pair in targets)
@@ -96,7 +96,10 @@ public class JobTests
 	{
 		Play.Start();
 		GameCareers.Current.SetCurrentEventResult(1);
-		Play.Run("tap ButtonProfile", "frames 15", "tap ButtonClearCareerData", "tap ButtonClearCareerDataCancel");
+		Play.Run("tap ButtonProfile", "frames 15", "tap ButtonClearCareerData", "frames 20");
+		Assert.Equal(0.8f, Play.Get<SpriteText>("DialogBackground").color.a, 3);
+		Play.Run("tap ButtonClearCareerDataCancel", "frames 20");
+		Assert.Equal(0f, Play.Get<SpriteText>("DialogBackground").color.a);
 		Assert.Single(Play.Saved.careerResults);
 		Play.Run("tap ButtonClearCareerData", "tap ButtonClearCareerDataConfirm");
 		Assert.Empty(Play.Saved.careerResults);
@@ -178,8 +181,9 @@ public class JobTests
 		List<int> countdown = new List<int>();
 		System.Action<int> listen = n => countdown.Add(n);
 		Messenger<int>.AddListener(GameMessages.EventRaceCountdown, listen);
-		Play.Run("tap ButtonRace", "frames 20", "tap ButtonLevel1", "frames 110");
+		string log = Play.Run("tap ButtonRace", "frames 20", "tap ButtonLevel1", "frames 110");
 		Messenger<int>.RemoveListener(GameMessages.EventRaceCountdown, listen);
+		Assert.Contains("play vehicle_idle volume 1.00 at (54.0, 0.0, -4.0)", log);
 		Assert.Equal(new[] { 3, 2, 1 }, countdown);
 		Assert.True(RaceManagerScript.Instance.RaceHasStarted);
 		Play.Run("frames 300");
@@ -219,6 +223,7 @@ public class JobTests
 		Assert.False(winner.isHuman);
 		Assert.InRange(winner.totalTime, 1f, GameDatas.Current.raceResultsData.GetHumanPlayer().totalTime - 0.1f);
 		Assert.Equal(FormatUtil.GetFormattedTimeMinutesSecondsMs(winner.totalTime), Play.Text("LabelTime"));
+		Assert.Equal(0, Play.Saved.GetStatisticValue(GameStatistics.STAT_CONSECUTIVE_WINS));
 		Play.Run("tap ButtonTrackSelect", "frames 20");
 		Assert.Equal("UISceneRaceSelect", PlayerLoop.CurrentScene);
 	}
@@ -285,6 +290,12 @@ public class JobTests
 		GameUIFlow.Instance.JumpToAndLoadScene("credits");
 		Play.Run("frames 2");
 		Assert.Equal("UISceneCredits", PlayerLoop.CurrentScene);
+		GameUIFlow.Instance.AdvanceAndLoadScene(0);
+		Play.Run("frames 2");
+		Assert.False(UIManager.instance.blockInput);
+		GameUIFlow.Instance.JumpToAndLoadScene("records");
+		Play.Run("frames 2");
+		Assert.Equal("UISceneRecords", PlayerLoop.CurrentScene);
 	}
 
 	[Fact]

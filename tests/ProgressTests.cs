@@ -112,6 +112,7 @@ public class ProgressTests
 		Assert.Equal(0, profile.GetStatisticValue(GameStatistics.STAT_TOTAL_TIMES_PLAYED));
 		for (int i = 0; i < 3; i++) Result(1, 12f, 11.5f, 13f);
 		Result(2, 9f, 14f, 15f);
+		Result(1, 12f, 11f);
 		Assert.Equal(4, profile.GetStatisticValue(GameStatistics.STAT_TOTAL_TIMES_PLAYED));
 		Assert.Equal(3, profile.GetStatisticValue(GameStatistics.STAT_TOTAL_WINS));
 		Assert.Equal(1, profile.GetStatisticValue(GameStatistics.STAT_TOTAL_LOSSES));

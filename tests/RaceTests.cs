@@ -92,6 +92,42 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TheAIFiresATurboOnlyWithNoRiderNearOnTheWayToAFarTarget()
+	{
+		EnterRace(130);
+		VehicleBehaviourScript ai = Bike("AIBike1");
+		Transform node = ai.CurrentAIPathObject.transform;
+		ai.transform.position = node.position - node.forward * 60;
+		ai.transform.rotation = node.rotation;
+		ai.m_ClosestDistToNext = 100;
+		ai.NumTurbos = 1;
+		typeof(VehicleBehaviourScript).GetField("TimeToMakeADecisionAboutTurboTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ai, 100f);
+		Bike("AIBike2").transform.position = ai.transform.position + node.forward * 10;
+		Play.Run("frames 1");
+		Assert.Equal(1, ai.NumTurbos);
+		Bike("AIBike2").transform.position = node.position + node.right * 40;
+		Play.Run("frames 1");
+		Assert.Equal(0, ai.NumTurbos);
+	}
+
+	[Fact]
+	public void ARouteBarrierTurnsTheRiderAlongIt()
+	{
+		EnterRace(130);
+		VehicleBehaviourScript human = Bike("PlayerBike");
+		foreach (AIPathObjectScript node in Object.FindObjectsOfType(typeof(AIPathObjectScript))) node.BarrierLayerMask = 1 << 20;
+		GameObject wall = new GameObject("RouteBarrier");
+		wall.layer = 20;
+		wall.AddComponent<BoxCollider>().size = new Vector3(20, 10, 1);
+		wall.transform.position = human.transform.position + new Vector3(0, 0, 0.9f);
+		human.transform.rotation = Quaternion.identity;
+		human.VehicleVelocity = new Vector3(0, 0, 0.5f);
+		Play.Run("frames 1");
+		Assert.True(Mathf.Abs(human.VehicleVelocity.x) > 0.1f);
+		Assert.True(human.VehicleVelocity.z < 0f);
+	}
+
+	[Fact]
 	public void ARiderGoingTheWrongWayIsReset()
 	{
 		EnterRace(400);

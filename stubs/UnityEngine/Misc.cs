@@ -212,12 +212,12 @@ namespace UnityEngine
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
 		{
-			if (clip != null) Say(clip, volume, false);
+			if (clip != null) Say(clip, volume, false, " at " + position);
 		}
 
-		static void Say(AudioClip clip, float volume, bool loop)
+		static void Say(AudioClip clip, float volume, bool loop, string where = "")
 		{
-			Debug.Log("[audio] play " + clip.name + " volume " + volume.ToString("F2", CultureInfo.InvariantCulture) + (loop ? " loop" : ""));
+			Debug.Log("[audio] play " + clip.name + " volume " + volume.ToString("F2", CultureInfo.InvariantCulture) + (loop ? " loop" : "") + where);
 		}
 	}
 
