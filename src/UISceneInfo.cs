@@ -335,18 +335,18 @@ public class UISceneInfo : UIScene
         LogUtil.Log("Profile name saved: " + newName);
 
         bool isLocalOnlyUpdate = true;
-        bool isNameChanged = false;
+        bool isNetworkReady = false;
         if (GameNetworks.Instance != null)
         {
-            isNameChanged = GameNetworks.Instance.isThirdPartyNetworkReady;
+            isNetworkReady = GameNetworks.Instance.isThirdPartyNetworkReady;
         }
-        bool isThirdPartUser = GameProfiles.Current.IsThirdPartyNetworkUser();
-        if (isThirdPartUser)
+        bool isThirdPartyUser = GameProfiles.Current.IsThirdPartyNetworkUser();
+        if (isThirdPartyUser)
         {
             isLocalOnlyUpdate = false;
         }
 
-        if (isThirdPartUser && isNameChanged)
+        if (isThirdPartyUser && isNetworkReady)
         {
             // failover to original
             labelPlayerNameInput.Text = GameProfiles.Current.username;
@@ -383,12 +383,12 @@ public class UISceneInfo : UIScene
     {
         base.InitScene();
 
-        //@start CREDITIS OBJECT
+        //@start CREDITS OBJECT
         if (creditsObject.IsReady())
         {
             positions.Add(new Vector3(creditsObject.transform.position.x, creditsObject.transform.position.y + 34f, 0f));
         }
-        //@end CREDITIS OBJECT
+        //@end CREDITS OBJECT
 
         //@start OPTION OBJECT
         if (optionsObject.IsReady())
@@ -594,11 +594,11 @@ public class UISceneInfo : UIScene
 
     private void ValueChangedDelegate(IUIObject obj) {
         if (obj.GetType() == typeof(UISlider)) {
-            UISlider value = (UISlider)obj;
-            if (value == effectsSlider) {
-                effectsSliderValue = value.Value;
-            }else if(value == musicSlider){
-                 musicSliderValue = value.Value;
+            UISlider slider = (UISlider)obj;
+            if (slider == effectsSlider) {
+                effectsSliderValue = slider.Value;
+            }else if(slider == musicSlider){
+                 musicSliderValue = slider.Value;
             }
             CheckIfSaveNeeded();
         }
@@ -614,15 +614,15 @@ public class UISceneInfo : UIScene
             if (ptr.targetObj.GetType() == typeof(UIRadioBtn)) {
                 GameAudio.PlayEffect(GameAudioEffects.audio_effect_ui_button_1);
 
-                UIRadioBtn value = (UIRadioBtn)ptr.targetObj;               
-                if (value == radioTiltInput) {
-                    if (value.Value == false) {
+                UIRadioBtn radioBtn = (UIRadioBtn)ptr.targetObj;               
+                if (radioBtn == radioTiltInput) {
+                    if (radioBtn.Value == false) {
                         radioTiltInput.Value = true;
                         radioTouchInput.Value = false;
                         useTouchControls = false;
                     }
-                }else if(value == radioTouchInput){
-                    if (value.Value == false) {
+                }else if(radioBtn == radioTouchInput){
+                    if (radioBtn.Value == false) {
                         radioTouchInput.Value = true;
                         radioTiltInput.Value = false;
                         useTouchControls = true;
@@ -634,10 +634,10 @@ public class UISceneInfo : UIScene
 		
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF) {
 			if (ptr.targetObj.GetType() == typeof(UISlider)) {
-                UISlider value = (UISlider)ptr.targetObj;       
-                if (value == effectsSlider) {
+                UISlider slider = (UISlider)ptr.targetObj;       
+                if (slider == effectsSlider) {
                     GameAudio.PlayEffect(GameAudioEffects.audio_effect_ui_button_1);                    
-                }else if(value == musicSlider){
+                }else if(slider == musicSlider){
                     GameAudio.PlayEffect(GameAudioEffects.audio_effect_ui_button_1);
                 }
                 

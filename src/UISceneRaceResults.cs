@@ -29,7 +29,7 @@ public class UISceneRaceResults : UIScene
 	private Vector3 nextRaceButtonPosition;
 
 	private bool initialized = false;
-	public string fastestTime = string.Empty;
+	public string playerTime = string.Empty;
 	
 	public override void Awake () {
 		base.Awake();
@@ -216,18 +216,18 @@ public class UISceneRaceResults : UIScene
 		List<string> aiLoadedNames = LoadAINames();
 		int index = 0;
 		foreach(GameRaceResultPlayer player in players){
-			string time = FormatUtil.GetFormattedTimeMinutesSecondsMs(player.totalTime);;
+			string time = FormatUtil.GetFormattedTimeMinutesSecondsMs(player.totalTime);
 			IUIListObject item;
 			string playerName = "--";
 			if(aiLoadedNames.Count > player.place - 1){
 				playerName = aiLoadedNames[player.place - 1];
 			}
 			if(player.isHuman){
-				item = (UIListItem)resultsList.CreateItem(listItemLocalPlayerPrefab, string.Empty);
-				fastestTime = time;
+				item = resultsList.CreateItem(listItemLocalPlayerPrefab, string.Empty);
+				playerTime = time;
 				playerName = GameProfiles.Current.username;
 			}else{
-				item = (UIListItem)resultsList.CreateItem(listItemOpponentPlayerPrefab, string.Empty);
+				item = resultsList.CreateItem(listItemOpponentPlayerPrefab, string.Empty);
 			}
 			item.Data = new Dictionary<string, object>();
 			item.Index = index++;
@@ -264,19 +264,19 @@ public class UISceneRaceResults : UIScene
 	}
 	
 	public void PostFacebookStatus(){
-		if(string.IsNullOrEmpty(fastestTime) == false){
+		if(string.IsNullOrEmpty(playerTime) == false){
 			string name = "Beat me at MisaZoCross!";
 			string link = "http://www.racegame.example/";
 			string caption = "MisaZoCross by MisaZoGames";
 			string picture = "http://i.imgur.com/njiOz.png";
-			string description = "Check out the race time I got on MisaZoCross! I just got " + fastestTime + ".";
+			string description = "Check out the race time I got on MisaZoCross! I just got " + playerTime + ".";
 			GameGlobal.Instance.socialNetworks.ShowFacebookLoginOrPostMessage(name, link, caption, picture, description);
 		}
 	}
 	
 	public void PostTwitterStatus(){
-		if(string.IsNullOrEmpty(fastestTime) == false){
-			string message = "I just got a race time of " + fastestTime + " on MisaZoCross!. Beat that! http://www.racegame.example/";
+		if(string.IsNullOrEmpty(playerTime) == false){
+			string message = "I just got a race time of " + playerTime + " on MisaZoCross!. Beat that! http://www.racegame.example/";
 			GameGlobal.Instance.socialNetworks.ShowTwitterLoginOrPostMessage(message);
 		}
 	}

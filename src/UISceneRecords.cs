@@ -122,11 +122,11 @@ public void ShowStatistics() {
 	EaseByPosition(0);
 
 	if (labelStatistics != null) {
-		iTweenExtensions.ColorTo(labelStatistics.gameObject, colorSelected, 0.5f, 0);
+		labelStatistics.gameObject.ColorTo(colorSelected, 0.5f);
 	}
 	
 	if (labelAchievements != null) {
-		iTweenExtensions.ColorTo(labelAchievements.gameObject, colorNormal, 0.5f, 0);
+		labelAchievements.gameObject.ColorTo(colorNormal, 0.5f);
 	}
 
 	currentItemSelected = UISceneRecordsSelected.STATISTICS;
@@ -136,11 +136,11 @@ public void ShowAchievements() {
 	EaseByPosition(1);
 
 	if (labelStatistics != null) {
-		iTweenExtensions.ColorTo(labelStatistics.gameObject, colorNormal, 0.5f, 0);
+		labelStatistics.gameObject.ColorTo(colorNormal, 0.5f);
 	}	
 
 	if (labelAchievements != null) {
-		iTweenExtensions.ColorTo(labelAchievements.gameObject, colorSelected, 0.5f, 0);
+		labelAchievements.gameObject.ColorTo(colorSelected, 0.5f);
 	}
 	
 	currentItemSelected = UISceneRecordsSelected.ACHIEVEMENTS;
@@ -335,8 +335,8 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
   private void LoadDataStatistics() {
   	scrollListStatisticsObject.ClearList(true);
   	int recordIndex = 1;
-    IUIListObject item1 = (UIListItem)scrollListStatisticsObject.CreateItem(listItemTitlePrefab);
-    SpriteText[] labelsTitle = item1.gameObject.GetComponentsInChildren<SpriteText>();
+    IUIListObject titleItem = scrollListStatisticsObject.CreateItem(listItemTitlePrefab);
+    SpriteText[] labelsTitle = titleItem.gameObject.GetComponentsInChildren<SpriteText>();
     foreach (SpriteText txt in labelsTitle) {
       txt.Text = "Statistics";
     }
@@ -499,7 +499,7 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
         }
       
         foreach (GameLevel level in GameLevels.Instance.items) {
-          if (level.code != "all") {
+          if (level.code != GameLevels.ENV_ALL) {
             string fastestKeyName = statistic.code + "-" + level.code;
             string fastestDisplayName = statistic.display_name + " - " + level.display_name;
           
@@ -521,15 +521,14 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
     int index = 0;
     foreach (DisplayRecord record in records) {
       if (record.isHeader) {
-        IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemSubTitlePrefab);
+        IUIListObject item = scrollListStatisticsObject.CreateItem(listItemSubTitlePrefab);
         SpriteText[] labels = item.gameObject.GetComponentsInChildren<SpriteText>();
         foreach (SpriteText txt in labels) {
           txt.Text = record.nameString;
         }
       } else {
-        IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemStatisticPrefab);
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        item.Data = dictionary;
+        IUIListObject item = scrollListStatisticsObject.CreateItem(listItemStatisticPrefab);
+        item.Data = new Dictionary<string, object>();
         item.Index = index++;  
   
         SpriteText[] labels = item.gameObject.GetComponentsInChildren<SpriteText>();
@@ -549,8 +548,8 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
   }
   
   private void LoadDataAchievements() {
-    IUIListObject item1 = (UIListItem)scrollListStatisticsObject.CreateItem(listItemTitlePrefab);
-    SpriteText[] labelsTitle = item1.gameObject.GetComponentsInChildren<SpriteText>();
+    IUIListObject titleItem = scrollListStatisticsObject.CreateItem(listItemTitlePrefab);
+    SpriteText[] labelsTitle = titleItem.gameObject.GetComponentsInChildren<SpriteText>();
     foreach (SpriteText txt in labelsTitle) {
       txt.Text = "Achievements";
     }
@@ -617,15 +616,14 @@ void FingerGestures_OnTwoFingerDragEnd(Vector2 fingerPos) {
     int index = 0;
     foreach (DisplayRecordAchievement record in records) {
       if (record.isHeader) {
-        IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemSubTitlePrefab);
+        IUIListObject item = scrollListStatisticsObject.CreateItem(listItemSubTitlePrefab);
         SpriteText[] labels = item.gameObject.GetComponentsInChildren<SpriteText>();
         foreach (SpriteText txt in labels) {
           txt.Text = record.nameString;
         }
       } else {
-        IUIListObject item = (UIListItem)scrollListStatisticsObject.CreateItem(listItemAchievementPrefab);
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        item.Data = dictionary;
+        IUIListObject item = scrollListStatisticsObject.CreateItem(listItemAchievementPrefab);
+        item.Data = new Dictionary<string, object>();
         item.Index = index++;  
   
         SpriteText[] labels = item.gameObject.GetComponentsInChildren<SpriteText>();
