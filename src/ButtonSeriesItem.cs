@@ -79,8 +79,8 @@ public class ButtonSeriesItem : MonoBehaviour
 			}			
 			
 			// The player's own score becomes the earned place, which picks the indicator below.
-			var minimumScore = System.Convert.ToInt32(careerEvent.playerScore);
-			var obtaintedPlace = GameCareers.Current.GetPlaceByPoints(minimumScore);
+			var playerScore = System.Convert.ToInt32(careerEvent.playerScore);
+			var obtainedPlace = GameCareers.Current.GetPlaceByPoints(playerScore);
 			
 			if(lapsObject.IsReady()) {
 				lapsObject.Hide();
@@ -113,11 +113,11 @@ public class ButtonSeriesItem : MonoBehaviour
 				if(!GameCareers.Current.CheckIfCanPlayStage(careerEvent.eventType, careerEvent.difficulty, careerEvent.stage)) {
 					iconLocked.gameObject.Show();
 					buttonBack.controlIsEnabled = false;
-				} else if (obtaintedPlace == 1) {
+				} else if (obtainedPlace == 1) {
 					iconTrophyFirst.gameObject.Show();
-				} else if (obtaintedPlace == 2) {
+				} else if (obtainedPlace == 2) {
 					iconTrophySecond.gameObject.Show();
-				}  else if (obtaintedPlace == 3) {
+				}  else if (obtainedPlace == 3) {
 					iconTrophyThird.gameObject.Show();
 				} else {
 					requiredObject.Show();

@@ -67,8 +67,8 @@ public class PanelSeriesList : MonoBehaviour
                 int j = 0;
                 foreach (GameCareerEvent careerEvent in eventContainer.events)
                 {
-                    GameObject go2 = Instantiate(prefabSeriesListItemObject, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-                    ButtonSeriesItem buttonSeriesItem = go2.GetComponent<ButtonSeriesItem>();
+                    GameObject itemObject = Instantiate(prefabSeriesListItemObject, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                    ButtonSeriesItem buttonSeriesItem = itemObject.GetComponent<ButtonSeriesItem>();
                     LogUtil.Log("panelButtonSeries:" + panelButtonSeries.name);
                     if (buttonSeriesItem.IsReady() && panelButtonSeries.IsReady())
                     {
@@ -77,8 +77,7 @@ public class PanelSeriesList : MonoBehaviour
                         // Items step 4.1 downward, starting 4.1 above their row: for a row at y
                         // -13 the items land at -8.9, -13 and -17.1. j advances only for items
                         // that were parented, so a skipped item leaves no gap.
-                        Vector3 v2 = new Vector3(4.8f, j * -4.1f + v.y + 4.1f, 0f);
-                        buttonSeriesItem.gameObject.transform.position = v2;
+                        buttonSeriesItem.gameObject.transform.position = new Vector3(4.8f, j * -4.1f + v.y + 4.1f, 0f);
                         j = j + 1;
                     }
                 }
