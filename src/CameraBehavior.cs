@@ -35,8 +35,7 @@ public class CameraBehavior : MonoBehaviour
             transform.position = newPosition;
 
 			ForwardOffset = BikeToWatch.VectorToNextPathObject / 2f;
-            Vector3 tempOffset = ForwardOffset;
-            tempOffset = Vector3.ClampMagnitude(tempOffset, 8f);
+            Vector3 tempOffset = Vector3.ClampMagnitude(ForwardOffset, 8f);
             if (tempOffset.x > 0f)
             {
                 tempOffset *= forwardOffsetScalarOffX;

@@ -22,8 +22,8 @@ public class ScreenScaler : MonoBehaviour
         get
         {
             return new Vector2(
-                camera.pixelRect.width / (float) originalSize.x,
-                camera.pixelRect.height / (float) originalSize.y
+                camera.pixelRect.width / originalSize.x,
+                camera.pixelRect.height / originalSize.y
                 );
         }
     }

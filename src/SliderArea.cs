@@ -5,10 +5,6 @@
  */
 using UnityEngine;
 
-#region
-
-#endregion
-
 public class SliderArea : MonoBehaviour {
 	
 	// Use this for initialization

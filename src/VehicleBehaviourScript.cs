@@ -201,7 +201,7 @@ public class VehicleBehaviourScript : MonoBehaviour {
 	
 	
 	//==================================================
-	// TriggerABoostAmount
+	// TriggerBoostAmount
 	//==================================================
 	public void TriggerBoostAmount(float boostAmount, Vector3 boostPadDirection) {
 		if(TurboTimer <= MaxTurboTime/2f) {
@@ -246,7 +246,7 @@ public class VehicleBehaviourScript : MonoBehaviour {
 	}
 	
 	//==================
-	// GetInputTurboFromAI
+	// GetTurboInputFromAI
 	//==================
 	float GetTurboInputFromAI()
 	{
@@ -851,9 +851,7 @@ public class VehicleBehaviourScript : MonoBehaviour {
 		
 		if(DidhitBarrier) {
 			Vector3 HitNormal = m_HitInfo.normal;
-			Vector3 CrossReaction = Vector3.zero;
-			
-			CrossReaction = Vector3.Cross(Vector3.up, HitNormal);
+			Vector3 CrossReaction = Vector3.Cross(Vector3.up, HitNormal);
 			if(Vector3.Dot(CrossReaction,VehicleVelocity) < 0) {
 				CrossReaction *= -1;
 			}

@@ -21,32 +21,32 @@ public class VehicleSounds : MonoBehaviour
 
 	void InitSounds()
 	{
-		PlaySource(soundIdle);
+		PlayClip(soundIdle);
 	}
 
 	void Revving()
 	{
-		PlaySource(soundRevving);
+		PlayClip(soundRevving);
 	}
 
 	void Idle()
 	{
-		PlaySource(soundIdle);
+		PlayClip(soundIdle);
 	}
 
 	void Jump()
 	{
-		PlaySource(soundJumping);
+		PlayClip(soundJumping);
 	}
 
 	void Crash()
 	{
-		PlaySource(soundCrashing);
+		PlayClip(soundCrashing);
 	}
 
-	void PlaySource(AudioClip source)
+	void PlayClip(AudioClip clip)
 	{
-		AudioSource.PlayClipAtPoint(source, transform.position);
+		AudioSource.PlayClipAtPoint(clip, transform.position);
 	}
 
 	void StopSource(AudioSource source)
