@@ -41,7 +41,7 @@ public class GameDatas
         {
             GameGlobal.Instance.currentLevel = evt.environmentName;
         }
-        Current.SetDifficultyValueByType((GameDifficultyType)(int)evt.difficulty);
+        Current.SetDifficultyValueByType((GameDifficultyType)evt.difficulty);
         Current.lastRaceQuit = false;
         Current.raceResultsData = new GameRaceResults();
     }

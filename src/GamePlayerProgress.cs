@@ -210,333 +210,333 @@ public class GamePlayerProgress
     {
         if(humanVehicleStats)
         {
-            double hits = 0;
+            double total = 0;
 
 
             ///////HITS////
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_HIT);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_HIT);
             if (!endOfRace)
-                hits += humanVehicleStats.CollisionsFromOtherBikes;
+                total += humanVehicleStats.CollisionsFromOtherBikes;
            
-            if (hits >= 1)
+            if (total >= 1)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_1, true);
             }
-            if (hits >= 5)
+            if (total >= 5)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_5, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_10, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_1000, true);
             }
-            if (hits >= 2500)
+            if (total >= 2500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_2500, true);
             }
 
-            if (hits >= 5000)
+            if (total >= 5000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_HITS_5000, true);
             }
 
             ///////BUMPS////
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_BUMP);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_BUMP);
             if (!endOfRace)
-                hits += humanVehicleStats.CollisionsOnOtherBikes;
+                total += humanVehicleStats.CollisionsOnOtherBikes;
             
-            if (hits >= 1)
+            if (total >= 1)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_1, true);
             }
-            if (hits >= 5)
+            if (total >= 5)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_5, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_10, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_1000, true);
             }
-            if (hits >= 2500)
+            if (total >= 2500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_2500, true);
             }
-            if (hits >= 5000)
+            if (total >= 5000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BUMPS_5000, true);
             }
 
             //////BOOSTS/////////
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_BOOST);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_BOOST);
             if (!endOfRace)
-                hits += humanVehicleStats.BoostsHit;
+                total += humanVehicleStats.BoostsHit;
             
 
-            if (hits >= 1)
+            if (total >= 1)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_10, true);
             }
-            if (hits >= 25)
+            if (total >= 25)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_25, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_1000, true);
             }
-            if (hits >= 2500)
+            if (total >= 2500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_2500, true);
             }
-            if (hits >= 5000)
+            if (total >= 5000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_5000, true);
             }
-            if (hits >= 10000)
+            if (total >= 10000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_BOOST_10000, true);
             }
             ////////////MUD///////
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_MUD);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_MUD);
             if (!endOfRace)
-                hits += humanVehicleStats.MudPuddlesHit;
+                total += humanVehicleStats.MudPuddlesHit;
             
             if (endOfRace && humanVehicleStats.MudPuddlesHit == 0)
                 SetAchievement(GameAchievements.ACHIEVE_MUD_0, true);
 
-            if (hits >= 1)
+            if (total >= 1)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD, true);
             }
-            if (hits >= 5)
+            if (total >= 5)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_5, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_10, true);
             }
-            if (hits >= 25)
+            if (total >= 25)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_25, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MUD_1000, true);
             }
             ///PASS
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_PASS);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_PASS);
             if (!endOfRace)
-                hits += humanVehicleStats.TimesIPassedSomeone;
+                total += humanVehicleStats.TimesIPassedSomeone;
 
             if (endOfRace && humanVehicleStats.TimesIPassedSomeone == 0)
                 SetAchievement(GameAchievements.ACHIEVE_PASS_0, true);
 
-            if (hits >= 5)
+            if (total >= 5)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_5, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_10, true);
             }
-            if (hits >= 25)
+            if (total >= 25)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_25, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_1000, true);
             }
-            if (hits >= 2500)
+            if (total >= 2500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_2500, true);
             }
-            if (hits >= 5000)
+            if (total >= 5000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASS_5000, true);
             }
 
             ///Passed
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_PASSED);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_PASSED);
             if (!endOfRace)
-                hits += humanVehicleStats.TimesPassed;
+                total += humanVehicleStats.TimesPassed;
 
             if(endOfRace && humanVehicleStats.TimesPassed == 0)
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_0, true);
 
-            if (hits >= 5)
+            if (total >= 5)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_5, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_10, true);
             }
-            if (hits >= 25)
+            if (total >= 25)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_25, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_PASSED_1000, true);
             }
 
             //Miles Driven
-            hits = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_MILES_DRIVEN);
+            total = GameProfiles.Current.GetStatisticValue(GameStatistics.STAT_MILES_DRIVEN);
             if (!endOfRace)
-                hits += humanVehicleStats.MilesDriven;
+                total += humanVehicleStats.MilesDriven;
             
             
-            if (hits >= 1)
+            if (total >= 1)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_1, true);
             }
-            if (hits >= 5)
+            if (total >= 5)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_5, true);
             }
-            if (hits >= 10)
+            if (total >= 10)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_10, true);
             }
-            if (hits >= 25)
+            if (total >= 25)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_25, true);
             }
-            if (hits >= 50)
+            if (total >= 50)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_50, true);
             }
-            if (hits >= 100)
+            if (total >= 100)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_100, true);
             }
-            if (hits >= 250)
+            if (total >= 250)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_250, true);
             }
-            if (hits >= 500)
+            if (total >= 500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_500, true);
             }
-            if (hits >= 1000)
+            if (total >= 1000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_1000, true);
             }
-            if (hits >= 2500)
+            if (total >= 2500)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_2500, true);
             }
-            if (hits >= 5000)
+            if (total >= 5000)
             {
                 SetAchievement(GameAchievements.ACHIEVE_MILES_5000, true);
             }

@@ -116,9 +116,9 @@ public class GameStore : MonoBehaviour
 	public string GetStringTrimmed(string longString) {
 		string res = longString;
 		if (!string.IsNullOrEmpty(res)) {
-			List<string> array = SplitStringAcrossLines(longString, this.descriptionTextRowLength);
-			if (array.Count > 0) {
-				res = array[0];
+			List<string> lines = SplitStringAcrossLines(longString, this.descriptionTextRowLength);
+			if (lines.Count > 0) {
+				res = lines[0];
 			}
 		}
 		return res;
@@ -126,17 +126,16 @@ public class GameStore : MonoBehaviour
 	
 	/** Splits one String into LINES */
 	public List<string> SplitStringAcrossLines(string fullString, int maxStringLength) {
-		List<string> array = new List<string>();
+		List<string> lines = new List<string>();
 		string[] strings = fullString.Split(' ');
 		int cumulatedLength = 0;
-		int actualMaxStringLength = maxStringLength;
 		string newString = string.Empty;
 		
 		foreach (string fragment in strings) {
 			cumulatedLength += fragment.Length + 1; // +1 adds Trailing Space for rendering word separation
-			if (cumulatedLength >= actualMaxStringLength) {
+			if (cumulatedLength >= maxStringLength) {
 				// Limit reached, store current modified Line
-				array.Add(newString);
+				lines.Add(newString);
 				newString = string.Empty;
 				cumulatedLength = fragment.Length + 1;
 			}
@@ -146,9 +145,9 @@ public class GameStore : MonoBehaviour
 		
 		if (!string.IsNullOrEmpty(newString)) {
 			// Store last Line
-			array.Add(newString);
+			lines.Add(newString);
 		}
-		return array;
+		return lines;
 	}
 	
 	/** Updates GUI parts based on current product meta and pre splitted String SpriteText object */
@@ -171,9 +170,9 @@ public class GameStore : MonoBehaviour
 			for (int i = 0; i < textAreas.Length; i++) {
 				textAreas[i].Text = string.Empty;
 			}
-			for (int i2 = 0; i2 < textAreas.Length; i2++) {
-				if (contents.Count > i2) {
-					textAreas[i2].Text = contents[i2];
+			for (int i = 0; i < textAreas.Length; i++) {
+				if (contents.Count > i) {
+					textAreas[i].Text = contents[i];
 				}
 			}
 		}

@@ -14,7 +14,7 @@ public class GameVideo
 		PlayVideo( kimiVideoURL );
 	}
 
-	// ---------- videoURL video:
+	// ---------- play video:
 	public static void	PlayVideo( string url )
 	{
 		LogUtil.Log( "Movie url: " + url );
@@ -22,7 +22,7 @@ public class GameVideo
 		PlayVideo( url, true, true, false );
 	}
 
-	// ----- videoURL video with options:
+	// ----- play video with options:
 	public static void	PlayVideo( string url, bool showControls, bool supportLandscape, bool supportPortrait )
 	{
 		LogUtil.Log( "Movie url: " + url );
